@@ -361,7 +361,7 @@ namespace LandaNor
         }
 
         /// <summary>
-        /// Returns the inner XML of the first "credit" element in Text\credits.xml. Markup and
+        /// Returns the inner XML of the first "credit" element in Text/credits.xml. Markup and
         /// entities inside it come back as raw text, not decoded.
         /// </summary>
         public string LoadFromFile()
@@ -371,7 +371,7 @@ namespace LandaNor
             // non-null string. If no "credit" element exists, the result is also empty.
             try
             {
-                using (XmlReader xmlReader = XmlReader.Create("Text\\credits.xml"))
+                using (XmlReader xmlReader = XmlReader.Create("Text/credits.xml"))
                 {
                     xmlReader.MoveToContent();
                     xmlReader.ReadToFollowing("credit");
