@@ -266,9 +266,9 @@ namespace LandaNor
             }
 
 
-            // A random start frame keeps re-entering targets from moving in step; it has to be a
-            // valid index into the target's animation sequence.
-            targets[i].currentFrame = ran.Next(80);
+            // A random start frame keeps re-entering targets from moving in step; it stays before
+            // the sequence's first -1 terminator, so it is a valid index into the sequence.
+            targets[i].currentFrame = ran.Next(Math.Min(80, Array.IndexOf(targets[i].targetAnimationSequence, -1)));
         }
 
 

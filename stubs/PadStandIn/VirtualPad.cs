@@ -1,9 +1,13 @@
-// Stand-in for a game pad: an SDL virtual game controller inside the game's own process, which
-// MonoGame reports as a connected pad. With FollowKeyboard it copies keys onto the pad each frame.
+// Stand-in for a game pad and a touch screen: an SDL virtual game controller inside the game's
+// own process, which MonoGame reports as a connected pad, and touches handed to MonoGame's touch
+// panel, which DesktopGL never feeds itself. With FollowKeyboard it copies keys onto the pad and
+// the left mouse button onto the touch panel each frame.
 using System;
+using System.Reflection;
 using System.Runtime.InteropServices;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
+using Microsoft.Xna.Framework.Input.Touch;
 
 namespace LandaNor
 {
@@ -29,7 +33,12 @@ namespace LandaNor
         [DllImport(Sdl)] static extern int SDL_JoystickSetVirtualAxis(IntPtr joystick, int axis, short value);
         [DllImport(Sdl)] static extern IntPtr SDL_GetError();
 
+        static readonly MethodInfo addTouchEvent = typeof(TouchPanel).GetMethod("AddEvent",
+            BindingFlags.NonPublic | BindingFlags.Static, null,
+            new[] { typeof(int), typeof(TouchLocationState), typeof(Vector2), typeof(bool) }, null);
+
         IntPtr joystick;
+        bool mouseDown;
 
         /// <summary>Copy the keyboard onto the pad in each Update.</summary>
         public bool FollowKeyboard { get; set; }
@@ -51,10 +60,21 @@ namespace LandaNor
 
         public void SetAxis(int axis, short value) => SDL_JoystickSetVirtualAxis(joystick, axis, value);
 
+        /// <summary>One touch, as a mouse would make it (MonoGame's mouse-as-touch).</summary>
+        public void Touch(TouchLocationState state, Vector2 position) =>
+            addTouchEvent.Invoke(null, new object[] { 0, state, position, true });
+
         public override void Update(GameTime gameTime)
         {
             if (!FollowKeyboard)
                 return;
+            MouseState mouse = Mouse.GetState();
+            bool down = mouse.LeftButton == ButtonState.Pressed;
+            if (down || mouseDown)
+                Touch(!down ? TouchLocationState.Released : mouseDown ? TouchLocationState.Moved : TouchLocationState.Pressed,
+                    new Vector2(mouse.X, mouse.Y));
+            mouseDown = down;
+
             KeyboardState keys = Keyboard.GetState();
             SetButton(Start, keys.IsKeyDown(Keys.Enter));
             SetButton(A, keys.IsKeyDown(Keys.Space));
