@@ -6,20 +6,28 @@ using Microsoft.Xna.Framework.Input.Touch;
 
 namespace LandaNor
 {
-    static class PadStandInProgram
+    public static class PadStandInProgram
     {
         static void Main()
         {
             using (GameHunting game = new GameHunting())
             {
-                game.Components.Add(new VirtualPad(game) { FollowKeyboard = true });
-                // Xvfb has no window manager to make a window full screen: a window of the
-                // screen's own size (400x240) fills it instead.
-                ((GraphicsDeviceManager)game.Services.GetService(typeof(IGraphicsDeviceManager))).IsFullScreen = false;
-                TouchPanel.EnableMouseTouchPoint = true;
-                TouchPanel.EnableMouseGestures = true;
+                Attach(game).FollowKeyboard = true;
                 game.Run();
             }
+        }
+
+        /// <summary>Adds the virtual pad and turns on mouse-as-touch, before the game runs.</summary>
+        public static VirtualPad Attach(GameHunting game)
+        {
+            var pad = new VirtualPad(game);
+            game.Components.Add(pad);
+            TouchPanel.EnableMouseTouchPoint = true;
+            TouchPanel.EnableMouseGestures = true;
+            // Xvfb has no window manager to make a window full screen: a window of the
+            // screen's own size (400x240) fills it instead.
+            ((GraphicsDeviceManager)game.Services.GetService(typeof(IGraphicsDeviceManager))).IsFullScreen = false;
+            return pad;
         }
     }
 }

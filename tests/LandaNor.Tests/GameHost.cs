@@ -8,6 +8,8 @@ using System.Reflection;
 using System.Threading;
 using LandaNor;
 using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Input;
+using Microsoft.Xna.Framework.Input.Touch;
 using StandardFunctions;
 using Xunit;
 
@@ -46,11 +48,9 @@ namespace LandaNor.Tests
             try
             {
                 Game = new GameHunting();
-                Pad = new VirtualPad(Game);
-                Game.Components.Add(Pad);
+                Pad = PadStandInProgram.Attach(Game);
                 Game.Components.Add(new Driver(this));
                 Screens = Game.Components.OfType<ScreenManager>().Single();
-                ((GraphicsDeviceManager)Game.Services.GetService(typeof(IGraphicsDeviceManager))).IsFullScreen = false;
                 Game.Run();
             }
             catch (Exception e)
@@ -75,6 +75,8 @@ namespace LandaNor.Tests
         /// <summary>Runs f on the game thread after the next frame's screens have updated.</summary>
         public T Do<T>(Func<T> f)
         {
+            if (Thread.CurrentThread == thread)
+                return f();
             T result = default;
             Exception error = null;
             var done = new ManualResetEventSlim();
@@ -104,15 +106,44 @@ namespace LandaNor.Tests
             for (int i = 0; i < maxFrames; i++)
                 if (Do(condition))
                     return;
-            Assert.Fail("Not reached in " + maxFrames + " frames");
+            Assert.Fail("Not reached in " + maxFrames + " frames; screens: " +
+                string.Join(", ", Do(() => Screens.GetScreens()).Select(s => s.GetType().Name)));
+        }
+
+        /// <summary>
+        /// Changes the pad and waits until the game reads the change: a slow frame runs several
+        /// updates before SDL looks at the pad again.
+        /// </summary>
+        void Change(Action change)
+        {
+            GamePadState before = Do(() => GamePad.GetState(PlayerIndex.One));
+            Do(change);
+            WaitUntil(() => GamePad.GetState(PlayerIndex.One) != before, 60);
+            Frames(2);
         }
 
         /// <summary>Presses a pad button and lets it go again.</summary>
         public void Press(int button)
         {
-            Do(() => Pad.SetButton(button, true));
-            Frames(3);
-            Do(() => Pad.SetButton(button, false));
+            Change(() => Pad.SetButton(button, true));
+            Change(() => Pad.SetButton(button, false));
+        }
+
+        public void Hold(int button, bool down) => Change(() => Pad.SetButton(button, down));
+
+        /// <summary>Pulls a trigger all the way and lets it go again.</summary>
+        public void Pull(int trigger)
+        {
+            Change(() => Pad.SetAxis(trigger, short.MaxValue));
+            Change(() => Pad.SetAxis(trigger, 0));
+        }
+
+        /// <summary>Touches the screen at one point and lets go: a tap.</summary>
+        public void Tap(Vector2 position)
+        {
+            Do(() => Pad.Touch(TouchLocationState.Pressed, position));
+            Frames(2);
+            Do(() => Pad.Touch(TouchLocationState.Released, position));
             Frames(3);
         }
 
@@ -120,10 +151,16 @@ namespace LandaNor.Tests
 
         internal bool Shows<T>() => Do(() => Screens.GetScreens().Any(s => s is T && !s.IsExiting));
 
-        /// <summary>Brings the game to the main menu, through Press Start the first time.</summary>
+        /// <summary>Waits for the loader to finish: levels and animations are set up.</summary>
+        internal void Loaded() => WaitUntil(() => !GlobalVariables.loading);
+
+        /// <summary>
+        /// Brings the game to the main menu: through Press Start the first time, else the way
+        /// the paused hunt's Back goes there.
+        /// </summary>
         internal MainMenuScreen ToMainMenu()
         {
-            WaitUntil(() => Screens.GetScreens().Last() is PressStartScreen || Screens.GetScreens().Any(s => s is MainMenuScreen));
+            WaitUntil(() => !(Screens.GetScreens().Last() is LoadingScreen));
             if (Top is PressStartScreen)
                 Press(VirtualPad.Start);
             if (!(Top is MainMenuScreen))
@@ -137,6 +174,27 @@ namespace LandaNor.Tests
                 });
             WaitUntil(() => Screens.GetScreens().Last() is MainMenuScreen m && m.IsActive);
             return (MainMenuScreen)Top;
+        }
+
+        /// <summary>Moves the menu's selection down to the entry and presses A.</summary>
+        internal void Choose(MainMenuScreen menu, string entry)
+        {
+            int index = Do(() => MenuTests.Entries(menu).IndexOf(entry));
+            Assert.True(index >= 0, entry);
+            FieldInfo selected = typeof(MenuScreen).GetField("selectedEntry", BindingFlags.NonPublic | BindingFlags.Instance);
+            while (Do(() => (int)selected.GetValue(menu)) != index)
+                Press(VirtualPad.DPadDown);
+            Press(VirtualPad.A);
+        }
+
+        /// <summary>Start Game from the main menu, then A on the introduction.</summary>
+        internal GameplayScreen StartHunt()
+        {
+            Choose(ToMainMenu(), "Start Game");
+            WaitUntil(() => Screens.GetScreens().Last() is IntroductionScreen);
+            Press(VirtualPad.A);
+            WaitUntil(() => Screens.GetScreens().Last() is GameplayScreen);
+            return (GameplayScreen)Top;
         }
 
         public static T Field<T>(object owner, string name) =>

@@ -18,16 +18,6 @@ namespace LandaNor.Tests
             ((IList<MenuEntry>)typeof(MenuScreen).GetProperty("MenuEntries", BindingFlags.NonPublic | BindingFlags.Instance)
                 .GetValue(menu)).Select(e => e.Text).ToList();
 
-        /// <summary>Moves the selection down to the entry and presses A.</summary>
-        internal static void Choose(GameHost host, MainMenuScreen menu, string entry)
-        {
-            int index = host.Do(() => Entries(menu).IndexOf(entry));
-            Assert.True(index >= 0, entry);
-            for (int i = 0; i < index; i++)
-                host.Press(VirtualPad.DPadDown);
-            host.Press(VirtualPad.A);
-        }
-
         [Fact]
         public void StartComesUpThroughLoadingToPressStartWithLevelsAndAnimations()
         {
@@ -47,7 +37,7 @@ namespace LandaNor.Tests
             Assert.Equal(PlayerIndex.One, GlobalVariables.GamePadPlayerIndex);
             Assert.Equal(new[] { "Start Game", "Buy Game", "High Scores", "Credits", "Quit" }, host.Do(() => Entries(menu)));
 
-            Choose(host, menu, "Start Game");
+            host.Choose(menu, "Start Game");
             host.WaitUntil(() => host.Screens.GetScreens().Last() is IntroductionScreen);
             Assert.Equal(0, GlobalVariables.currentLevel);
         }
@@ -55,7 +45,7 @@ namespace LandaNor.Tests
         [Fact]
         public void CreditsScrollUpAndAReturnsToTheMainMenu()
         {
-            Choose(host, host.ToMainMenu(), "Credits");
+            host.Choose(host.ToMainMenu(), "Credits");
             host.WaitUntil(() => host.Screens.GetScreens().Last() is CreditsScreen);
             var credits = (CreditsScreen)host.Top;
             Assert.Contains("Made with MonoGame", GameHost.Field<string>(credits, "sCredits"));
