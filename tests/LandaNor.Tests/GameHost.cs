@@ -26,6 +26,7 @@ namespace LandaNor.Tests
         readonly Thread thread;
         volatile Exception failure;
         int frame;
+        readonly string saveFolder = Directory.CreateTempSubdirectory("landanor").FullName;
 
         /// <summary>Every kind of screen that has been on top, in any frame.</summary>
         internal readonly System.Collections.Generic.HashSet<Type> SeenOnTop = new System.Collections.Generic.HashSet<Type>();
@@ -37,7 +38,7 @@ namespace LandaNor.Tests
         public GameHost()
         {
             // Saved games go to a fresh folder, never the user's own.
-            Environment.SetEnvironmentVariable("XDG_DATA_HOME", Directory.CreateTempSubdirectory("landanor").FullName);
+            Environment.SetEnvironmentVariable("XDG_DATA_HOME", saveFolder);
             thread = new Thread(Run) { IsBackground = true };
             thread.Start();
             WaitUntil(() => Game != null && frame > 0);
@@ -208,6 +209,7 @@ namespace LandaNor.Tests
             if (thread.IsAlive)
                 actions.Enqueue(() => Game.Exit());
             thread.Join(10000);
+            Directory.Delete(saveFolder, true);
         }
     }
 }

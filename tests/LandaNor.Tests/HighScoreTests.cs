@@ -104,9 +104,10 @@ namespace LandaNor.Tests
         public void AMissingSaveFileLeavesTheEmptyTable()
         {
             string saved = Environment.GetEnvironmentVariable("XDG_DATA_HOME");
+            string empty = Directory.CreateTempSubdirectory("landanor").FullName;
             try
             {
-                Environment.SetEnvironmentVariable("XDG_DATA_HOME", Directory.CreateTempSubdirectory("landanor").FullName);
+                Environment.SetEnvironmentVariable("XDG_DATA_HOME", empty);
                 var table = new HighScores();
                 table.LoadHighScores();
                 Assert.All(table.highscoretable, s => Assert.Equal((0, ""), (s.score, s.name)));
@@ -114,6 +115,7 @@ namespace LandaNor.Tests
             finally
             {
                 Environment.SetEnvironmentVariable("XDG_DATA_HOME", saved);
+                Directory.Delete(empty, true);
             }
         }
     }

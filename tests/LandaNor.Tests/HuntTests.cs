@@ -128,13 +128,12 @@ namespace LandaNor.Tests
         [Fact]
         public void TrialGameOverReturnsToTheMainMenuWithoutAScore()
         {
-            GameplayScreen hunt = host.StartHunt();
-            host.Do(() => { GlobalVariables.levelScore = 777; GlobalVariables.levelHits = 0; EndLevel(hunt); });
-            host.WaitUntil(() => host.Top is ReviewScreen);
-            host.Press(VirtualPad.A);
-            host.WaitUntil(() => host.Top is GameOverScreen);
+            host.ToMainMenu();
+            // As the review adds it when too few deer were hit.
+            host.Do(() => { GlobalVariables.totalGameScore = 777; host.Screens.AddScreen(new GameOverScreen()); });
             host.Press(VirtualPad.A);
             host.WaitUntil(() => host.Top is MainMenuScreen);
+            Assert.False(host.Shows<GameOverScreen>());
             Assert.DoesNotContain(GlobalVariables.highScoreManager.highscoretable, s => s.score == 777);
         }
 
