@@ -13,7 +13,7 @@ namespace LandaNor
 {
     public class VirtualPad : GameComponent
     {
-        public const int A = 0, B = 1, X = 2, Y = 3, Back = 4, Start = 6;
+        public const int A = 0, Back = 4, Start = 6;
         public const int DPadUp = 11, DPadDown = 12, DPadLeft = 13, DPadRight = 14;
         public const int LeftX = 0, LeftY = 1, LeftTrigger = 4, RightTrigger = 5;
 

@@ -56,9 +56,7 @@ namespace LandaNor.Tests
             try
             {
                 Guide.IsTrialMode = false;
-                GameplayScreen hunt = host.StartHunt();
-                host.Do(() => { GlobalVariables.levelScore = 4321; GlobalVariables.levelHits = 0; HuntTests.EndLevel(hunt); });
-                host.WaitUntil(() => host.Top is ReviewScreen);
+                HuntTests.HuntToReview(host, () => { GlobalVariables.levelScore = 4321; GlobalVariables.levelHits = 0; });
                 host.Press(VirtualPad.A);
                 host.WaitUntil(() => host.Top is GameOverScreen);
                 Assert.False(GlobalVariables.IsTrial);

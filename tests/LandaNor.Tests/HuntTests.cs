@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using System.Reflection;
 using Microsoft.Xna.Framework;
@@ -15,9 +16,20 @@ namespace LandaNor.Tests
         internal static TargetObject[] Deer(GameplayScreen hunt) =>
             GameHost.Field<TargetObject[]>(GameHost.Field<TargetCollection>(hunt, "targetSet"), "targets");
 
-        /// <summary>The level's end, as GameplayScreen reaches it when no deer is left.</summary>
-        internal static void EndLevel(GameplayScreen hunt) =>
-            typeof(GameplayScreen).GetMethod("EndLevel", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(hunt, null);
+        /// <summary>
+        /// Starts a hunt, sets the level's counters, and ends the level as GameplayScreen does
+        /// when no deer is left; waits for the review.
+        /// </summary>
+        internal static void HuntToReview(GameHost host, Action counters)
+        {
+            GameplayScreen hunt = host.StartHunt();
+            host.Do(() =>
+            {
+                counters();
+                typeof(GameplayScreen).GetMethod("EndLevel", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(hunt, null);
+            });
+            host.WaitUntil(() => host.Top is ReviewScreen);
+        }
 
         [Fact]
         public void IntroductionScrollsAndAStartsTheHuntWhileBackLeaves()
@@ -93,16 +105,12 @@ namespace LandaNor.Tests
         [Fact]
         public void ReviewGoesToLevelPreparationOrToGameOverByTheHitsRequired()
         {
-            GameplayScreen hunt = host.StartHunt();
-            host.Do(() => { GlobalVariables.levelHits = 1; EndLevel(hunt); });
-            host.WaitUntil(() => host.Top is ReviewScreen);
+            HuntToReview(host, () => { GlobalVariables.levelHits = 1; });
             host.Press(VirtualPad.A);
             host.WaitUntil(() => host.Top is LevelPreparationScreen);
             Assert.Equal(1, GlobalVariables.currentLevel);
 
-            hunt = host.StartHunt();
-            host.Do(() => { GlobalVariables.levelHits = 0; EndLevel(hunt); });
-            host.WaitUntil(() => host.Top is ReviewScreen);
+            HuntToReview(host, () => { GlobalVariables.levelHits = 0; });
             host.Press(VirtualPad.A);
             host.WaitUntil(() => host.Top is GameOverScreen);
             Assert.True(GlobalVariables.GameOver);
@@ -111,16 +119,14 @@ namespace LandaNor.Tests
         [Fact]
         public void LevelPreparationStartsTheNextLevelWithItsOwnDeer()
         {
-            GameplayScreen hunt = host.StartHunt();
-            host.Do(() => { GlobalVariables.currentLevel = 5; GlobalVariables.levelHits = 1; EndLevel(hunt); });
-            host.WaitUntil(() => host.Top is ReviewScreen);
+            HuntToReview(host, () => { GlobalVariables.currentLevel = 5; GlobalVariables.levelHits = 1; });
             host.Press(VirtualPad.A);
             host.WaitUntil(() => host.Top is LevelPreparationScreen);
             Assert.Equal(6, GlobalVariables.currentLevel);
 
             host.Press(VirtualPad.A);
             host.WaitUntil(() => host.Top is GameplayScreen);
-            hunt = (GameplayScreen)host.Top;
+            var hunt = (GameplayScreen)host.Top;
             Assert.Equal(GlobalVariables.levels[6].NumberOfTargets, host.Do(() => Deer(hunt).Count(d => d.active)));
             Assert.Equal("Level 7", GameHost.Field<string>(GameHost.Field<LevelTitleTextOverlay>(hunt, "ltto"), "title"));
         }
@@ -140,7 +146,7 @@ namespace LandaNor.Tests
         [Fact]
         public void StartPausesOnANewPressOnlyAndBackLeavesThePausedHunt()
         {
-            GameplayScreen hunt = host.StartHunt();
+            host.StartHunt();
             host.Hold(VirtualPad.Start, true);
             host.Frames(10);
             Assert.True(GlobalVariables.IsPaused);
@@ -162,9 +168,7 @@ namespace LandaNor.Tests
         [Fact]
         public void ATapOnThePausedReviewsMainMenuBandLeavesForTheMainMenu()
         {
-            GameplayScreen hunt = host.StartHunt();
-            host.Do(() => { GlobalVariables.levelHits = 1; EndLevel(hunt); });
-            host.WaitUntil(() => host.Top is ReviewScreen);
+            HuntToReview(host, () => { GlobalVariables.levelHits = 1; });
             host.Press(VirtualPad.Start);
             Assert.True(GlobalVariables.IsPaused);
             host.Tap(new Vector2(200, 175));
