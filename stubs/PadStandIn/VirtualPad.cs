@@ -16,6 +16,8 @@ namespace LandaNor
         public const int A = 0, Back = 4, Start = 6;
         public const int DPadUp = 11, DPadDown = 12, DPadLeft = 13, DPadRight = 14;
         public const int LeftX = 0, LeftY = 1, LeftTrigger = 4, RightTrigger = 5;
+        // SDL spreads a trigger's whole axis over 0 to 1: a let-go trigger is the axis's lowest value.
+        public const short Released = short.MinValue;
 
         const string Sdl = "libSDL2-2.0.so.0";
 
@@ -53,6 +55,8 @@ namespace LandaNor
             joystick = index < 0 ? IntPtr.Zero : SDL_JoystickOpen(index);
             if (joystick == IntPtr.Zero)
                 throw new InvalidOperationException("No virtual pad: " + Marshal.PtrToStringAnsi(SDL_GetError()));
+            SetAxis(LeftTrigger, Released);
+            SetAxis(RightTrigger, Released);
             base.Initialize();
         }
 
@@ -85,8 +89,8 @@ namespace LandaNor
             SetButton(DPadRight, keys.IsKeyDown(Keys.Right));
             SetAxis(LeftX, Stick(keys, Keys.A, Keys.D));
             SetAxis(LeftY, Stick(keys, Keys.W, Keys.S));
-            SetAxis(LeftTrigger, keys.IsKeyDown(Keys.Z) ? short.MaxValue : (short)0);
-            SetAxis(RightTrigger, keys.IsKeyDown(Keys.X) ? short.MaxValue : (short)0);
+            SetAxis(LeftTrigger, keys.IsKeyDown(Keys.Z) ? short.MaxValue : Released);
+            SetAxis(RightTrigger, keys.IsKeyDown(Keys.X) ? short.MaxValue : Released);
         }
 
         static short Stick(KeyboardState keys, Keys low, Keys high) =>

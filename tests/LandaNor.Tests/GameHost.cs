@@ -136,7 +136,7 @@ namespace LandaNor.Tests
         public void Pull(int trigger)
         {
             Change(() => Pad.SetAxis(trigger, short.MaxValue));
-            Change(() => Pad.SetAxis(trigger, 0));
+            Change(() => Pad.SetAxis(trigger, VirtualPad.Released));
         }
 
         /// <summary>Touches the screen at one point and lets go: a tap.</summary>

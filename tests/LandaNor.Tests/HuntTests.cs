@@ -76,11 +76,15 @@ namespace LandaNor.Tests
         }
 
         [Fact]
-        public void AMissScoresNothingButCountsTheShotAndScaresTheDeer()
+        public void TheScopeTogglesAndEachMissScoresNothingButCountsTheShotAndScaresTheDeer()
         {
             GameplayScreen hunt = host.StartHunt();
             TargetObject[] deer = Deer(hunt);
             host.Pull(VirtualPad.LeftTrigger);
+            host.Pull(VirtualPad.LeftTrigger);
+            Assert.Equal(1f, GlobalVariables.scopeZoom);
+            host.Pull(VirtualPad.LeftTrigger);
+            Assert.Equal(2f, GlobalVariables.scopeZoom);
             int shots = GlobalVariables.levelShots, score = GlobalVariables.levelScore;
             // Scope on the treetops, above every deer.
             host.Do(() => GameHost.SetField(hunt, "playerLocation", new Vector2(-400, 0)));
@@ -90,6 +94,12 @@ namespace LandaNor.Tests
             Assert.Equal(score, GlobalVariables.levelScore);
             Assert.Equal(6, deer.Count(d => d.active && d.targetRunning));
             Assert.DoesNotContain(deer, d => d.dead);
+
+            host.Pull(VirtualPad.LeftTrigger);
+            host.Do(() => GameHost.SetField(hunt, "playerLocation", new Vector2(-400, 0)));
+            host.Pull(VirtualPad.RightTrigger);
+            Assert.Equal(shots + 2, GlobalVariables.levelShots);
+            Assert.Equal(score, GlobalVariables.levelScore);
         }
 
         [Fact]
