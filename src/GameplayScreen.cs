@@ -133,6 +133,9 @@ namespace LandaNor
 
 
             float elapsed = (float)gameTime.ElapsedGameTime.TotalSeconds;
+            // Taps are read from the touch state in HandleInput. The gestures they also make are
+            // dropped, so the review that follows does not take them for taps of its own.
+            while (TouchPanel.IsGestureAvailable) TouchPanel.ReadGesture();
             if (!GlobalVariables.IsPaused)
             {
                 playerLocation += playerRotationVelocity * (float)gameTime.ElapsedGameTime.TotalSeconds;
@@ -142,9 +145,6 @@ namespace LandaNor
                 {
                     fireShot = false;
                     playerRotationVelocity = Vector2.Zero;
-                    // A trigger shot is treated as a tap at the screen center so the HUD scope
-                    // button test below can reuse the same path.
-                    tap = new Rectangle((int)GlobalVariables.vScreenDimensions.X / 2, (int)GlobalVariables.vScreenDimensions.Y / 2, 10, 10);
                     if (scopeOn)
                     {
                         aem.PlayGunShot();
@@ -176,8 +176,8 @@ namespace LandaNor
                         TurnOffScope();
                     }
                     // This runs after the scope may already have been turned off above, so when
-                    // the center tap falls on the HUD rectangle, the scope toggles from the
-                    // updated state.
+                    // the tap falls on the HUD rectangle, the scope toggles from the updated
+                    // state.
                     if (tap.Intersects(rHudScope))
                     {
                         if (!scopeOn)
@@ -352,7 +352,7 @@ namespace LandaNor
                     switch (touchLocation.State)
                     {
                         case TouchLocationState.Pressed:
-
+                            tap = new Rectangle((int)touchLocation.Position.X, (int)touchLocation.Position.Y, 10, 10);
                             tapFlag = true;
                             break;
                         case TouchLocationState.Moved:
@@ -364,6 +364,7 @@ namespace LandaNor
                     }
 
                 }
+                if (tapFlag) fireShot = true;
 
                 
 
@@ -401,6 +402,9 @@ namespace LandaNor
                 else if (input.CurrentGamePadStates[(int)GlobalVariables.GamePadPlayerIndex].Triggers.Right > 0.9 && aUp == true)
                 {
                     aUp = false;
+                    // A trigger shot is treated as a tap at the screen center so the HUD scope
+                    // button test in Update can reuse the same path.
+                    tap = new Rectangle((int)GlobalVariables.vScreenDimensions.X / 2, (int)GlobalVariables.vScreenDimensions.Y / 2, 10, 10);
                     fireShot = true;
                 }
                 else if (input.CurrentGamePadStates[(int)GlobalVariables.GamePadPlayerIndex].Triggers.Right < 0.1 && aUp == false)

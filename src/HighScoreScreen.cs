@@ -88,7 +88,7 @@ namespace LandaNor
                         case GestureType.Tap:
                             Rectangle r1 = new Rectangle((int)gesture.Position.X, (int)gesture.Position.Y, 10, 10);
                             MainMenu();
-                            break;
+                            return;
                     }
                 }
                 else
@@ -104,6 +104,7 @@ namespace LandaNor
                 if (gamepad.Buttons.Back == ButtonState.Pressed)
                 {
                     MainMenu();
+                    return;
                 }
             }
 

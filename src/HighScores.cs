@@ -168,7 +168,7 @@ namespace LandaNor
 
                 //Get the selected storage device and open a container.
 
-                StorageContainer container = device.EndOpenContainer(result);
+                using StorageContainer container = device.EndOpenContainer(result);
                 result.AsyncWaitHandle.Close();
 
 
@@ -179,7 +179,7 @@ namespace LandaNor
                     container.DeleteFile(filename);
                 }
 
-                Stream stream = container.CreateFile(filename);
+                using Stream stream = container.CreateFile(filename);
                 XmlSerializer sr = new XmlSerializer(typeof(HighScoreFile));
                 sr.Serialize(stream, hsFile);
                 stream.Close();
@@ -201,7 +201,7 @@ namespace LandaNor
 
                 //Get the selected storage device and open a container.
 
-                StorageContainer container = device.EndOpenContainer(result);
+                using StorageContainer container = device.EndOpenContainer(result);
                 result.AsyncWaitHandle.Close();
 
 
@@ -215,7 +215,7 @@ namespace LandaNor
                 }
 
 
-                Stream stream = container.OpenFile(filename, FileMode.Open);
+                using Stream stream = container.OpenFile(filename, FileMode.Open);
                 XmlSerializer sr = new XmlSerializer(typeof(HighScoreFile));
                 hsFile = (HighScoreFile)sr.Deserialize(stream);
                 stream.Close();

@@ -405,7 +405,7 @@ namespace LandaNor
                         case GestureType.Tap:
                             Rectangle r = new Rectangle((int)gs.Position.X, (int)gs.Position.Y, 10,10);
                             MainMenu();
-                            break;
+                            return;
                     }
                 }
                 else
@@ -422,6 +422,7 @@ namespace LandaNor
                 if(buttons.Back == ButtonState.Pressed)
                 {
                     MainMenu();
+                    return;
                 }
                 {
                     GamePadState state1 = GamePad.GetState(GlobalVariables.GamePadPlayerIndex);

@@ -151,10 +151,12 @@ namespace LandaNor
                                 ScreenManager.AddScreen(new BackgroundScreen());
                                 ScreenManager.AddScreen(new BackgroundCamo());
                                 ScreenManager.AddScreen(new MainMenuScreen());
+                                return;
                             }
 
-                            // The "Exit Game" band covers y 200 to 240, so taps with Y from 191 to
-                            // 239 hit it. It matches the text drawn at y 200.
+                            // The "Exit Game" band covers y 200 to 240, so taps with Y from 200 to
+                            // 239 hit it, those above going to the main menu. It matches the text
+                            // drawn at y 200.
                             r1 = new Rectangle(0,
                                                200,
                                                400,

@@ -64,24 +64,27 @@ namespace LandaNor
             float time = (float)gameTime.ElapsedGameTime.TotalSeconds;
 
             // Pads are checked in order One to Four, so if several press Start in the same update,
-            // the last one checked sets the index.
+            // the first one checked sets the index.
             GamePadState gamepad1 = GamePad.GetState(PlayerIndex.One);
             if (gamepad1.Buttons.Start == ButtonState.Pressed)
             {
                 GlobalVariables.GamePadPlayerIndex = PlayerIndex.One;
                 StartGame();
+                return;
             }
             GamePadState gamepad2 = GamePad.GetState(PlayerIndex.Two);
             if (gamepad2.Buttons.Start == ButtonState.Pressed)
             {
                 GlobalVariables.GamePadPlayerIndex = PlayerIndex.Two;
                 StartGame();
+                return;
             }
             GamePadState gamepad3 = GamePad.GetState(PlayerIndex.Three);
             if (gamepad3.Buttons.Start == ButtonState.Pressed)
             {
                 GlobalVariables.GamePadPlayerIndex = PlayerIndex.Three;
                 StartGame();
+                return;
             }
             GamePadState gamepad4 = GamePad.GetState(PlayerIndex.Four);
             if (gamepad4.Buttons.Start == ButtonState.Pressed)

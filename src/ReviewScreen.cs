@@ -131,6 +131,7 @@ namespace LandaNor
                                 ScreenManager.AddScreen(new BackgroundScreen());
                                 ScreenManager.AddScreen(new BackgroundCamo());
                                 ScreenManager.AddScreen(new MainMenuScreen());
+                                return;
                             }
                             //check to see if exit game text was touched.
                             if (r1.Intersects(new Rectangle(0, 200, 400, 40)))

@@ -102,8 +102,10 @@ namespace LandaNor
             {
                 currentFrame = 0;
                 // Next(0, 4) returns 0..3, so walking is picked one time in four and standing
-                // three times in four. Running is never chosen here; only ScareTarget sets it.
+                // three times in four. Running is never chosen here, and a finished run ends;
+                // only ScareTarget sets it.
                 int targetMode = GlobalVariables.random.Next(0, 4);
+                targetRunning = false;
                 if (targetMode == 0) { targetStanding = false; targetWalking = true; }
                 else { targetWalking = false; targetStanding = true; }
                 ChangeAnimationType();

@@ -97,7 +97,7 @@ namespace StandardFunctions
             if (isSelected)
                 selectionFade = Math.Min(selectionFade + fadeSpeed, 1f);
             else
-                selectionFade = Math.Max(selectionFade - fadeSpeed, 1f);
+                selectionFade = Math.Max(selectionFade - fadeSpeed, 0f);
         }
 
 

@@ -31,6 +31,10 @@ namespace LandaNor.Tests
         /// <summary>Every kind of screen that has been on top, in any frame.</summary>
         internal readonly System.Collections.Generic.HashSet<Type> SeenOnTop = new System.Collections.Generic.HashSet<Type>();
 
+        /// <summary>How often the game asked to exit; the tests keep it running.</summary>
+        internal int ExitsAsked;
+        volatile bool closing;
+
         internal GameHunting Game;
         internal ScreenManager Screens;
         internal VirtualPad Pad;
@@ -51,6 +55,7 @@ namespace LandaNor.Tests
                 Game = new GameHunting();
                 Pad = PadStandInProgram.Attach(Game);
                 Game.Components.Add(new Driver(this));
+                Game.Exiting += (sender, e) => { if (!closing) { ExitsAsked++; e.Cancel = true; } };
                 Screens = Game.Components.OfType<ScreenManager>().Single();
                 Game.Run();
             }
@@ -206,6 +211,7 @@ namespace LandaNor.Tests
 
         public void Dispose()
         {
+            closing = true;
             if (thread.IsAlive)
                 actions.Enqueue(() => Game.Exit());
             thread.Join(10000);

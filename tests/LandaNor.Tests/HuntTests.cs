@@ -20,9 +20,10 @@ namespace LandaNor.Tests
         /// Starts a hunt, sets the level's counters, and ends the level as GameplayScreen does
         /// when no deer is left; waits for the review.
         /// </summary>
-        internal static void HuntToReview(GameHost host, Action counters)
+        internal static void HuntToReview(GameHost host, Action counters) => EndLevel(host, host.StartHunt(), counters);
+
+        internal static void EndLevel(GameHost host, GameplayScreen hunt, Action counters)
         {
-            GameplayScreen hunt = host.StartHunt();
             host.Do(() =>
             {
                 counters();
@@ -103,6 +104,27 @@ namespace LandaNor.Tests
         }
 
         [Fact]
+        public void TapsOnTheHudScopeButtonToggleTheScopeAndATapWhileScopedFiresButLeavesTheReviewAlone()
+        {
+            GameplayScreen hunt = host.StartHunt();
+            var hudButton = new Vector2(370, 225);
+            host.Tap(hudButton);
+            Assert.Equal(2f, GlobalVariables.scopeZoom);
+            int shots = GlobalVariables.levelShots;
+            // Scoped, the tap on the button fires, which drops the scope, and turns it on again.
+            host.Tap(hudButton);
+            Assert.Equal(shots + 1, GlobalVariables.levelShots);
+            Assert.Equal(2f, GlobalVariables.scopeZoom);
+            host.Tap(new Vector2(100, 50));
+            Assert.Equal(shots + 2, GlobalVariables.levelShots);
+            Assert.Equal(1f, GlobalVariables.scopeZoom);
+
+            EndLevel(host, hunt, () => { });
+            host.Frames(10);
+            Assert.IsType<ReviewScreen>(host.Top);
+        }
+
+        [Fact]
         public void TheLevelEndsAbout300UpdatesAfterNoDeerIsActive()
         {
             GameplayScreen hunt = host.StartHunt();
@@ -176,14 +198,30 @@ namespace LandaNor.Tests
         }
 
         [Fact]
-        public void ATapOnThePausedReviewsMainMenuBandLeavesForTheMainMenu()
+        public void PausedReviewAndLevelPreparationExitOnTheExitBandAndLeaveForTheMainMenuJustAboveIt()
         {
             HuntToReview(host, () => { GlobalVariables.levelHits = 1; });
             host.Press(VirtualPad.Start);
             Assert.True(GlobalVariables.IsPaused);
-            host.Tap(new Vector2(200, 175));
+            int exits = host.ExitsAsked;
+            host.Tap(new Vector2(200, 220));
+            Assert.Equal(exits + 1, host.ExitsAsked);
+            // Late enough not to make a double tap; the tap's 10x10 box meets the exit band too.
+            host.Frames(40);
+            host.Tap(new Vector2(200, 195));
             host.WaitUntil(() => host.Top is MainMenuScreen);
             Assert.False(host.Shows<ReviewScreen>());
+            Assert.Equal(exits + 1, host.ExitsAsked);
+
+            HuntToReview(host, () => { GlobalVariables.levelHits = 1; });
+            host.Press(VirtualPad.A);
+            host.WaitUntil(() => host.Top is LevelPreparationScreen);
+            host.Press(VirtualPad.Start);
+            Assert.True(GlobalVariables.IsPaused);
+            host.Tap(new Vector2(200, 195));
+            host.WaitUntil(() => host.Top is MainMenuScreen);
+            Assert.False(host.Shows<LevelPreparationScreen>());
+            Assert.Equal(exits + 1, host.ExitsAsked);
         }
     }
 }
