@@ -90,8 +90,6 @@ namespace LandaNor
         public override void Update(GameTime gameTime,
                                     bool otherScreenHasFocus, bool coveredByOtherScreen)
         {
-            float timePassed = (float)gameTime.ElapsedGameTime.TotalSeconds;
-
             base.Update(gameTime, otherScreenHasFocus, coveredByOtherScreen);
         }
 
@@ -188,9 +186,6 @@ namespace LandaNor
         /// </summary>
         public override void Draw(GameTime gameTime)
         {
-
-            float timePassed = (float)gameTime.ElapsedGameTime.TotalSeconds;
-
             SpriteFont font = ScreenManager.Font;
             SpriteBatch spriteBatch = ScreenManager.SpriteBatch;
             spriteBatch.Begin();

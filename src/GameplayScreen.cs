@@ -138,8 +138,8 @@ namespace LandaNor
             while (TouchPanel.IsGestureAvailable) TouchPanel.ReadGesture();
             if (!GlobalVariables.IsPaused)
             {
-                playerLocation += playerRotationVelocity * (float)gameTime.ElapsedGameTime.TotalSeconds;
-                playerRotationVelocity *= 1.0f - Friction * (float)gameTime.ElapsedGameTime.TotalSeconds;
+                playerLocation += playerRotationVelocity * elapsed;
+                playerRotationVelocity *= 1.0f - Friction * elapsed;
 
                 if (fireShot)
                 {
@@ -275,7 +275,6 @@ namespace LandaNor
 
         public override void Draw(GameTime gameTime)
         {
-            float elapsed = (float)gameTime.ElapsedGameTime.TotalSeconds;
             ScreenManager.SpriteBatch.Begin();
 
             // The layer depths here have no effect because Begin() uses deferred sorting, so draw

@@ -72,10 +72,6 @@ namespace LandaNor
         /// <param name="gameTime">Snapshot of the game timing values provided by the framework.</param>
         public override void Update(GameTime gameTime, bool otherScreenHasFocus, bool coveredByOtherScreen)
         {
-            float time = (float)gameTime.ElapsedGameTime.TotalSeconds;
-
-
-
             while (TouchPanel.IsGestureAvailable)
             {
                 GestureSample gesture = TouchPanel.ReadGesture();
@@ -86,7 +82,6 @@ namespace LandaNor
                     switch (gesture.GestureType)
                     {
                         case GestureType.Tap:
-                            Rectangle r1 = new Rectangle((int)gesture.Position.X, (int)gesture.Position.Y, 10, 10);
                             MainMenu();
                             return;
                     }
@@ -132,7 +127,6 @@ namespace LandaNor
         /// </summary>
         public override void Draw(GameTime gameTime)
         {
-            float time = (float)gameTime.ElapsedGameTime.TotalSeconds;
             SpriteBatch spriteBatch = ScreenManager.SpriteBatch;
             spriteBatch.Begin();
 

@@ -77,8 +77,6 @@ namespace LandaNor
         /// <param name="gameTime">Snapshot of the game timing values provided by the framework.</param>
         public override void Update(GameTime gameTime, bool otherScreenHasFocus, bool coveredByOtherScreen)
         {
-            float time = (float)gameTime.ElapsedGameTime.TotalSeconds;
-
             GamePadState gamepad1 = GamePad.GetState(GlobalVariables.GamePadPlayerIndex);
             if (gamepad1.Buttons.A == ButtonState.Pressed && aDown == false)
             {
@@ -116,8 +114,6 @@ namespace LandaNor
         /// </summary>
         public override void Draw(GameTime gameTime)
         {
-            float time = (float)gameTime.ElapsedGameTime.TotalSeconds;
-
             SpriteBatch spriteBatch = ScreenManager.SpriteBatch;
             spriteBatch.Begin();
             spriteBatch.DrawString(creditFont, sText, textLocation, Color.White, 0, Vector2.Zero, 1, SpriteEffects.None, 0.0f);

@@ -252,11 +252,6 @@ namespace LandaNor
                     this.ScreenManager.Game.ResetElapsedTime();
                 }
             }
-            if (!coveredByOtherScreen)
-            {
-                GamePadState state = GamePad.GetState(GlobalVariables.GamePadPlayerIndex);
-                GamePadButtons buttons = state.Buttons;
-            }
             base.Update(gameTime, otherScreenHasFocus, coveredByOtherScreen);
         }
     }
@@ -391,7 +386,6 @@ namespace LandaNor
         }
         public override void Update(GameTime gameTime, bool otherScreenHasFocus, bool coveredByOtherScreen)
         {
-            double elapsedTime = gameTime.ElapsedGameTime.TotalSeconds;
             while(TouchPanel.IsGestureAvailable)
             {
                 GestureSample gs = TouchPanel.ReadGesture();
@@ -403,7 +397,6 @@ namespace LandaNor
                     switch(gs.GestureType)
                     {
                         case GestureType.Tap:
-                            Rectangle r = new Rectangle((int)gs.Position.X, (int)gs.Position.Y, 10,10);
                             MainMenu();
                             return;
                     }
@@ -459,7 +452,6 @@ namespace LandaNor
         }
         public override void Draw(GameTime gameTime)
         {
-            double elapsedTime = gameTime.ElapsedGameTime.TotalSeconds;
             SpriteBatch spriteBatch = this.ScreenManager.SpriteBatch;
             spriteBatch.Begin();
             spriteBatch.DrawString(creditFont, sCredits, creditsLocation, Color.White, 0f, Vector2.Zero, 1f, SpriteEffects.None, 0f);

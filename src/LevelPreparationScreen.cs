@@ -91,8 +91,6 @@ namespace LandaNor
         public override void Update(GameTime gameTime,
                                     bool otherScreenHasFocus, bool coveredByOtherScreen)
         {
-            float timePassed = (float)gameTime.ElapsedGameTime.TotalSeconds;
-
             // When not paused, any tap starts the level. When paused, taps are hit-tested against
             // the two option bands that Draw lays out.
             if (!GlobalVariables.IsPaused)
@@ -105,10 +103,6 @@ namespace LandaNor
                     switch (gestures.GestureType)
                     {
                         case GestureType.Tap:
-                            Rectangle touchPositionRect = new Rectangle((int)gestures.Position.X,
-                                                       (int)gestures.Position.Y,
-                                                     10,
-                                                     10);
                             NextLevel();
                             break;
                         case GestureType.FreeDrag:
@@ -235,9 +229,6 @@ namespace LandaNor
         /// </summary>
         public override void Draw(GameTime gameTime)
         {
-
-            float timePassed = (float)gameTime.ElapsedGameTime.TotalSeconds;
-
             SpriteFont font = ScreenManager.Font;
             SpriteBatch spriteBatch = ScreenManager.SpriteBatch;
             spriteBatch.Begin();

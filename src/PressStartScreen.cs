@@ -61,8 +61,6 @@ namespace LandaNor
         /// <param name="gameTime">Snapshot of the game timing values provided by the framework.</param>
         public override void Update(GameTime gameTime, bool otherScreenHasFocus, bool coveredByOtherScreen)
         {
-            float time = (float)gameTime.ElapsedGameTime.TotalSeconds;
-
             // Pads are checked in order One to Four, so if several press Start in the same update,
             // the first one checked sets the index.
             GamePadState gamepad1 = GamePad.GetState(PlayerIndex.One);
@@ -111,8 +109,6 @@ namespace LandaNor
         /// </summary>
         public override void Draw(GameTime gameTime)
         {
-            float time = (float)gameTime.ElapsedGameTime.TotalSeconds;
-
             SpriteBatch spriteBatch = ScreenManager.SpriteBatch;
             spriteBatch.Begin();
             sText = "Press Start";

@@ -89,7 +89,6 @@ namespace LandaNor
         /// <param name="gameTime">Snapshot of the game timing values provided by the framework.</param>
         public override void Update(GameTime gameTime, bool otherScreenHasFocus, bool coveredByOtherScreen)
         {
-            float time = (float)gameTime.ElapsedGameTime.TotalSeconds;
             if (GlobalVariables.IsPaused == false)
             {
                 // Read until the queue is empty so no old gesture carries over. Any tap anywhere
@@ -100,7 +99,6 @@ namespace LandaNor
                     switch (gesture.GestureType)
                     {
                         case GestureType.Tap:
-                            Rectangle r1 = new Rectangle((int)gesture.Position.X, (int)gesture.Position.Y, 10, 10);
                             NextLevel();
                             break;
                     }
@@ -192,9 +190,6 @@ namespace LandaNor
         /// </summary>
         public override void Draw(GameTime gameTime)
         {
-            float time = (float)gameTime.ElapsedGameTime.TotalSeconds;
-
-
             SpriteFont font = ScreenManager.Font;
 
             SpriteBatch spriteBatch = ScreenManager.SpriteBatch;

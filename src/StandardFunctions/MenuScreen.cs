@@ -271,12 +271,9 @@ namespace StandardFunctions
                 {
                     MenuEntry menuEntry = menuEntries[i];
                     bool isSelected = IsActive && (i == selectedEntry);
-                    Vector2 temp = font.MeasureString(menuEntry.Text);
-                    position.X = temp.X;
-
                     // This right-aligns each entry at x 200. An entry 120 px wide is drawn at X
                     // 80.
-                    position.X = (200 - position.X);
+                    position.X = 200 - font.MeasureString(menuEntry.Text).X;
                     menuEntry.Draw(this, position, isSelected, gameTime);
 
                     position.Y -= menuEntry.GetHeight(this) + 10;
