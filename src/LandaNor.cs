@@ -298,30 +298,28 @@ namespace LandaNor
         }
         protected override void Update(GameTime gameTime)
         {
+            GamePadState state = GamePad.GetState(GlobalVariables.GamePadPlayerIndex);
+            GamePadButtons buttons = state.Buttons;
+
+
+            // Edge-triggered: startDown keeps a held Start button from toggling pause on every
+            // frame. Only a new press flips IsPaused.
+            if (buttons.Start == ButtonState.Pressed && startDown == false)
             {
-                GamePadState state = GamePad.GetState(GlobalVariables.GamePadPlayerIndex);
-                GamePadButtons buttons = state.Buttons;
-
-
-                // Edge-triggered: startDown keeps a held Start button from toggling pause on every
-                // frame. Only a new press flips IsPaused.
-                if (buttons.Start == ButtonState.Pressed && startDown == false)
+                startDown = true;
+                if (GlobalVariables.IsPaused == false)
                 {
-                    startDown = true;
-                    if (GlobalVariables.IsPaused == false)
-                    {
-                        GlobalVariables.IsPaused = true;
-                    }
-                    else
-                    {
-                        GlobalVariables.IsPaused = false;
-                    }
+                    GlobalVariables.IsPaused = true;
                 }
-                // Start must be released before another press can toggle pause again.
-                if (GamePad.GetState(GlobalVariables.GamePadPlayerIndex).Buttons.Start == ButtonState.Released)
+                else
                 {
-                    startDown = false;
+                    GlobalVariables.IsPaused = false;
                 }
+            }
+            // Start must be released before another press can toggle pause again.
+            if (GamePad.GetState(GlobalVariables.GamePadPlayerIndex).Buttons.Start == ButtonState.Released)
+            {
+                startDown = false;
             }
             base.Update(gameTime);
         }
@@ -406,39 +404,32 @@ namespace LandaNor
                     once = true;
                 }
             }
+            GamePadState state = GamePad.GetState(GlobalVariables.GamePadPlayerIndex);
+            GamePadButtons buttons = state.Buttons;
+
+            // Back is checked by level, not edge, so holding it from the previous screen exits
+            // at once.
+            if(buttons.Back == ButtonState.Pressed)
             {
-                GamePadState state = GamePad.GetState(GlobalVariables.GamePadPlayerIndex);
-                GamePadButtons buttons = state.Buttons;
-
-                // Back is checked by level, not edge, so holding it from the previous screen exits
-                // at once.
-                if(buttons.Back == ButtonState.Pressed)
-                {
-                    MainMenu();
-                    return;
-                }
-                {
-                    GamePadState state1 = GamePad.GetState(GlobalVariables.GamePadPlayerIndex);
-                    GamePadButtons buttons1 = state1.Buttons;
-
-                    // aDown starts true, so an A press still held when the screen opens does not
-                    // exit. A has to be released and pressed again.
-                    if(buttons1.A == ButtonState.Pressed && aDown == false)
-                    {
-                        MainMenu();
-                    }
-
-                    if(GamePad.GetState(GlobalVariables.GamePadPlayerIndex).Buttons.A == ButtonState.Released)
-                    {
-                        aDown = false;
-                    }
-
-                    // Scrolls up 0.5 px per Update, starting at y = 240. After 480 Updates (16 s
-                    // at 30 per second) the text's top edge reaches y = 0.
-                    creditsLocation.Y -= .5f;
-                    base.Update(gameTime, otherScreenHasFocus, coveredByOtherScreen);
-                }
+                MainMenu();
+                return;
             }
+            // aDown starts true, so an A press still held when the screen opens does not
+            // exit. A has to be released and pressed again.
+            if(buttons.A == ButtonState.Pressed && aDown == false)
+            {
+                MainMenu();
+            }
+
+            if(GamePad.GetState(GlobalVariables.GamePadPlayerIndex).Buttons.A == ButtonState.Released)
+            {
+                aDown = false;
+            }
+
+            // Scrolls up 0.5 px per Update, starting at y = 240. After 480 Updates (16 s
+            // at 30 per second) the text's top edge reaches y = 0.
+            creditsLocation.Y -= .5f;
+            base.Update(gameTime, otherScreenHasFocus, coveredByOtherScreen);
 
         }
         /// <summary>
