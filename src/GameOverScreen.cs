@@ -23,8 +23,8 @@ namespace LandaNor
         int levelScore;
         int levelHits;
         int levelShotsFired;
-        Vector2 screenMidPoint;
-        string levleTitle = "";
+        Vector2 screenSize;
+        string levelTitle = "";
       
         /// <summary>
         /// A is handled on release after a seen press, so the name step runs once per press, not
@@ -56,8 +56,8 @@ namespace LandaNor
                                         | GestureType.DoubleTap
                                         | GestureType.Tap;
 
-            screenMidPoint.X = (int)GlobalVariables.vScreenDimensions.X;
-            screenMidPoint.Y = (int)GlobalVariables.vScreenDimensions.Y;
+            screenSize.X = (int)GlobalVariables.vScreenDimensions.X;
+            screenSize.Y = (int)GlobalVariables.vScreenDimensions.Y;
         }
 
         /// <summary>
@@ -215,9 +215,9 @@ namespace LandaNor
             // The text is centred using half of the stored screen size. For example, 800 wide with
             // text 300 wide gives X = 400 - 150 = 250.
             textPosition.X =
-                screenMidPoint.X / 2 - textPosition.X / 2;
+                screenSize.X / 2 - textPosition.X / 2;
             textPosition.Y =
-                screenMidPoint.Y / 2 - textPosition.Y / 2;
+                screenSize.Y / 2 - textPosition.Y / 2;
 
             // Draw the game over text.
             spriteBatch.DrawString(font,

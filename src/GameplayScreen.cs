@@ -76,8 +76,8 @@ namespace LandaNor
             rHudScope = new Rectangle(340, 210, 60, 30);
             rDeer = new Rectangle(100, 100,100,100);
             vDeerOrigin = new Vector2(75.0f,75.0f);
-            rScopePoint = new Rectangle(190,110,bottomOffset,bottomOffset);
-            rBigScopePoint = new Rectangle(100, topOffset, 200, 140);
+            rScopePoint = new Rectangle(190,110,20,20);
+            rBigScopePoint = new Rectangle(100, 50, 200, 140);
 
             targetSet = new TargetCollection();
             ltto = new LevelTitleTextOverlay();

@@ -21,7 +21,7 @@ namespace LandaNor
         /// <summary>
         /// Rows start just below the visible area at y = 240 and scroll up half a pixel per update.
         /// </summary>
-        Vector2 creditsLocation = new Vector2(20, 240);
+        Vector2 scoresLocation = new Vector2(20, 240);
         bool once = false;
         bool aDown = true;
 
@@ -91,7 +91,7 @@ namespace LandaNor
                     once = true;
                 }
             }
-            creditsLocation.Y = creditsLocation.Y - .5f;
+            scoresLocation.Y = scoresLocation.Y - .5f;
             if (!coveredByOtherScreen)
             {
                 // Back works only while no other screen covers this one.
@@ -130,16 +130,16 @@ namespace LandaNor
             SpriteBatch spriteBatch = ScreenManager.SpriteBatch;
             spriteBatch.Begin();
 
-            Vector2 xxMove = new Vector2(100, 0);
+            Vector2 rowOffset = new Vector2(100, 0);
             Vector2 hsLocation= new Vector2(0, 0);
             
             // Expects highscoretable to hold at least 100 entries. Row i is drawn 100 pixels right
-            // of creditsLocation and 20 * i pixels down.
+            // of scoresLocation and 20 * i pixels down.
             for (int i = 0; i < 100; i++)
             {
-               hsLocation = creditsLocation + xxMove;
+               hsLocation = scoresLocation + rowOffset;
                spriteBatch.DrawString(creditFont, GlobalVariables.highScoreManager.highscoretable[i].score.ToString() + " "+GlobalVariables.highScoreManager.highscoretable[i].name, hsLocation, Color.White);
-                xxMove.Y = xxMove.Y +20;}
+                rowOffset.Y = rowOffset.Y +20;}
             spriteBatch.End();
         }
         #endregion

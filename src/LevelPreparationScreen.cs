@@ -22,10 +22,10 @@ namespace LandaNor
         #region Fields
 
         int levelScore;
-        int levelHits;
+        int hitsRequired;
         int levelShotsFired;
-        Vector2 screenMidPoint;
-        string levleTitle = "";
+        Vector2 screenSize;
+        string levelTitle = "";
         Texture2D textureBackground;
         bool aUp = true;
 
@@ -43,8 +43,8 @@ namespace LandaNor
             // per level. The levels collection must hold an entry at the new index, or this lookup
             // throws.
             GlobalVariables.currentLevel++;
-            levelHits = GlobalVariables.levels[GlobalVariables.currentLevel].TargetHitsRequired;
-            levleTitle = GlobalVariables.levels[GlobalVariables.currentLevel].LevelTitle;
+            hitsRequired = GlobalVariables.levels[GlobalVariables.currentLevel].TargetHitsRequired;
+            levelTitle = GlobalVariables.levels[GlobalVariables.currentLevel].LevelTitle;
 
             // Only enabled gesture types are queued, so Tap must stay enabled for the tap handling
             // in Update to see anything.
@@ -53,9 +53,9 @@ namespace LandaNor
                                         | GestureType.DoubleTap
                                         | GestureType.Tap;
 
-            // This holds the full screen size, not half of it. Draw halves it to find the centre.
-            screenMidPoint.X = (int)GlobalVariables.vScreenDimensions.X;
-            screenMidPoint.Y = (int)GlobalVariables.vScreenDimensions.Y;
+            // Draw halves the screen size to find the centre.
+            screenSize.X = (int)GlobalVariables.vScreenDimensions.X;
+            screenSize.Y = (int)GlobalVariables.vScreenDimensions.Y;
         }
 
         /// <summary>
@@ -249,9 +249,9 @@ namespace LandaNor
                 // Centring example: with screen dimensions of 800x480 and text 200x90, the
                 // position is (400 - 100, 240 - 45) = (300, 195).
                 textPosition.X =
-                    screenMidPoint.X / 2 - textPosition.X / 2;
+                    screenSize.X / 2 - textPosition.X / 2;
                 textPosition.Y =
-                    screenMidPoint.Y / 2 - textPosition.Y / 2;
+                    screenSize.Y / 2 - textPosition.Y / 2;
 
                 // Draw the level preview text.
                 spriteBatch.DrawString(font,

@@ -7,7 +7,7 @@ namespace LandaNor
 {
     class LevelTitleTextOverlay
     {
-        SpriteFont creditFont;
+        SpriteFont titleFont;
         bool levelNumDisplayed;
 
 
@@ -27,7 +27,7 @@ namespace LandaNor
         }
         public void LoadContent(Game game)
         {
-            creditFont = game.Content.Load<SpriteFont>("fonts/menufont");
+            titleFont = game.Content.Load<SpriteFont>("fonts/menufont");
         }
         public void Update()
         {
@@ -43,7 +43,7 @@ namespace LandaNor
 
         public void Draw(SpriteBatch spriteBatch)
         {
-            Vector2 titlesize = creditFont.MeasureString(title);
+            Vector2 titlesize = titleFont.MeasureString(title);
             // Half the text size used as the origin centres the title on titleLocation at any
             // scale.
             titlesize /= 2;
@@ -52,7 +52,7 @@ namespace LandaNor
             tmpColor *= (float)remainingVisability / 255;
 
 
-            spriteBatch.DrawString(creditFont, title, titleLocation, tmpColor, 0, titlesize, scale, SpriteEffects.None, 0.0f);
+            spriteBatch.DrawString(titleFont, title, titleLocation, tmpColor, 0, titlesize, scale, SpriteEffects.None, 0.0f);
 
         }
     }

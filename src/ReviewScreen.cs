@@ -22,7 +22,7 @@ namespace LandaNor
         int levelShotsFired;
         Texture2D textureBackground;
         bool aUp = true;
-        Vector2 screenMidPoint;
+        Vector2 screenSize;
         #endregion
         #region Initialization
 
@@ -54,10 +54,10 @@ namespace LandaNor
                                          GestureType.FreeDrag |
                                          GestureType.Flick;
 
-            // Holds the full screen size rather than half of it. Draw divides by 2 to find the
-            // centre. The int cast drops any fraction.
-            screenMidPoint.X = (int)GlobalVariables.vScreenDimensions.X;
-            screenMidPoint.Y = (int)GlobalVariables.vScreenDimensions.Y;
+            // Draw divides the screen size by 2 to find the centre. The int cast drops any
+            // fraction.
+            screenSize.X = (int)GlobalVariables.vScreenDimensions.X;
+            screenSize.Y = (int)GlobalVariables.vScreenDimensions.Y;
         }
         #endregion
         #region Load Content
@@ -171,10 +171,10 @@ namespace LandaNor
             if (input.PauseGame)
                 return;
 
-            var gamepad1 = input.CurrentGamePadStates[(int)GlobalVariables.GamePadPlayerIndex].Buttons;
+            var buttons = input.CurrentGamePadStates[(int)GlobalVariables.GamePadPlayerIndex].Buttons;
             // A acts on release. The press clears aUp and the release calls NextLevel. A button
             // already held when the screen opens still advances once it is let go.
-            if (gamepad1.A == ButtonState.Pressed && aUp == true)
+            if (buttons.A == ButtonState.Pressed && aUp == true)
             {
                 aUp = false;
                 return;
@@ -206,8 +206,8 @@ namespace LandaNor
 
                 // textsize is reused as the top-left draw position. For an 800x480 screen and
                 // 200x100 text: X = 400 - 100 = 300, Y = 240 - 50 = 190.
-                textsize .X = screenMidPoint.X / 2 - textsize.X / 2;
-                textsize.Y = (screenMidPoint.Y / 2) - textsize.Y / 2;
+                textsize.X = screenSize.X / 2 - textsize.X / 2;
+                textsize.Y = (screenSize.Y / 2) - textsize.Y / 2;
                 spriteBatch.DrawString(font, temptext, textsize, Color.White);
             }
 
