@@ -280,12 +280,12 @@ namespace LandaNor
             // The layer depths here have no effect because Begin() uses deferred sorting, so draw
             // order alone sets layering: background, far deer, mid trees, near deer, topmost
             // trees.
-            ScreenManager.SpriteBatch.Draw(textureBackground, playerLocation, null, Color.White, 0.0f, Vector2.Zero, GlobalVariables.scopeZoom, SpriteEffects.None, (float)1.0f);
+            ScreenManager.SpriteBatch.Draw(textureBackground, playerLocation, null, Color.White, 0.0f, Vector2.Zero, GlobalVariables.scopeZoom, SpriteEffects.None, 1.0f);
             
             targetSet.DrawTargets(ScreenManager.SpriteBatch, playerLocation, 1);
-            ScreenManager.SpriteBatch.Draw(textureForestTreeInFront, playerLocation, null, Color.White, 0.0f, Vector2.Zero, GlobalVariables.scopeZoom, SpriteEffects.None, (float)0.5f);
+            ScreenManager.SpriteBatch.Draw(textureForestTreeInFront, playerLocation, null, Color.White, 0.0f, Vector2.Zero, GlobalVariables.scopeZoom, SpriteEffects.None, 0.5f);
             targetSet.DrawTargets(ScreenManager.SpriteBatch, playerLocation, 0);
-            ScreenManager.SpriteBatch.Draw(textureForestTreeInFrontTopmost, playerLocation, null, Color.White, 0.0f, Vector2.Zero, GlobalVariables.scopeZoom, SpriteEffects.None, (float)0.2f);
+            ScreenManager.SpriteBatch.Draw(textureForestTreeInFrontTopmost, playerLocation, null, Color.White, 0.0f, Vector2.Zero, GlobalVariables.scopeZoom, SpriteEffects.None, 0.2f);
             
             if (scopeOn)
             {

@@ -280,7 +280,7 @@ namespace LandaNor
             this.Content.RootDirectory = "Content";
             // Fixed step of 1/30 s, so per-Update amounts elsewhere are per 1/30 s. For example,
             // the credits scroll 0.5 px per Update, which is 15 px per second.
-            base.TargetElapsedTime = TimeSpan.FromSeconds(0.033333333333333333);
+            base.TargetElapsedTime = TimeSpan.FromSeconds(1.0 / 30);
             this.screenManager = new ScreenManager(this);
             this.Components.Add(this.screenManager);
             this.screenManager.AddScreen(new BackgroundCamo());

@@ -49,7 +49,7 @@ namespace LandaNor
             titlesize /= 2;
 
             Color tmpColor = new Color(255,255,255);
-            tmpColor *= (float)remainingVisability / 255;
+            tmpColor *= remainingVisability / 255;
 
 
             spriteBatch.DrawString(titleFont, title, titleLocation, tmpColor, 0, titlesize, scale, SpriteEffects.None, 0.0f);

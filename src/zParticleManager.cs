@@ -89,7 +89,7 @@ namespace LandaNor
                     Color maskColor = new Color(255, 255, 255);
                     // Treats remainingVisability as 0 to 255, so a value of 128 gives about half
                     // opacity (colour times about 0.5).
-                    maskColor *= (float)zs[i].remainingVisability / (float)255;
+                    maskColor *= (float)zs[i].remainingVisability / 255;
                     spriteBatch.DrawString(zParticleFont, "Z", vDrawLocation,
                         maskColor);
                 }
