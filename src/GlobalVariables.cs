@@ -364,8 +364,8 @@ namespace LandaNor
             levels[55].TargetHitsRequired = 40;
             levels[55].NumberOfTargets = 40;
 
-            // Requires 80 hits from 20 targets. This can only be met if one target can count for
-            // more than one hit, and the code shown does not show whether that happens.
+            // Requires 80 hits from 20 targets. A target that is hit is dead and never tested
+            // again, so it counts for one hit only.
             levels[56].LevelTitle = "Really";
             levels[56].OffScreenExitsAllowed = 1;
             levels[56].TargetHitsRequired = 80;
