@@ -16,8 +16,8 @@ namespace LandaNor
         Vector2 playerLocation = new Vector2(0.0f, 0.0f);
         Vector2 playerRotationVelocity = new Vector2(0.0f, 0.0f);
         Random random;
-        bool xUp = true;
-        bool aUp = true;
+        bool leftTriggerUp = true;
+        bool rightTriggerUp = true;
         Rectangle worldBounds;
         const float screenHeight = 240;
         const float screenWidth = 400;
@@ -381,9 +381,9 @@ namespace LandaNor
                 else if (input.CurrentGamePadStates[(int)GlobalVariables.GamePadPlayerIndex].DPad.Right == ButtonState.Pressed || keyboardState.IsKeyDown(Keys.Right))
                     playerLocation.X += 1;
                 
-                else if (input.CurrentGamePadStates[(int)GlobalVariables.GamePadPlayerIndex].Triggers.Left > 0.9 && xUp == true)
+                else if (input.CurrentGamePadStates[(int)GlobalVariables.GamePadPlayerIndex].Triggers.Left > 0.9 && leftTriggerUp == true)
                 {
-                    xUp = false;
+                    leftTriggerUp = false;
                     if (!scopeOn)
                     {
                         TurnOnScope();
@@ -394,21 +394,21 @@ namespace LandaNor
                     }
                 }
        
-                else if (input.CurrentGamePadStates[(int)GlobalVariables.GamePadPlayerIndex].Triggers.Left < 0.1 && xUp == false)
+                else if (input.CurrentGamePadStates[(int)GlobalVariables.GamePadPlayerIndex].Triggers.Left < 0.1 && leftTriggerUp == false)
                 {
-                    xUp = true;
+                    leftTriggerUp = true;
                 }
-                else if (input.CurrentGamePadStates[(int)GlobalVariables.GamePadPlayerIndex].Triggers.Right > 0.9 && aUp == true)
+                else if (input.CurrentGamePadStates[(int)GlobalVariables.GamePadPlayerIndex].Triggers.Right > 0.9 && rightTriggerUp == true)
                 {
-                    aUp = false;
+                    rightTriggerUp = false;
                     // A trigger shot is treated as a tap at the screen center so the HUD scope
                     // button test in Update can reuse the same path.
                     tap = new Rectangle((int)GlobalVariables.vScreenDimensions.X / 2, (int)GlobalVariables.vScreenDimensions.Y / 2, 10, 10);
                     fireShot = true;
                 }
-                else if (input.CurrentGamePadStates[(int)GlobalVariables.GamePadPlayerIndex].Triggers.Right < 0.1 && aUp == false)
+                else if (input.CurrentGamePadStates[(int)GlobalVariables.GamePadPlayerIndex].Triggers.Right < 0.1 && rightTriggerUp == false)
                 {
-                    aUp = true;
+                    rightTriggerUp = true;
                 }
 
 
