@@ -22,8 +22,6 @@ namespace LandaNor
         const float screenHeight = 240;
         const float screenWidth = 400;
         const int leftOffset = 25;
-        const int topOffset = 50;
-        const int bottomOffset = 20;
         LevelTitleTextOverlay ltto;
 
         bool scopeOn;

@@ -430,7 +430,6 @@ namespace LandaNor
             // at 30 per second) the text's top edge reaches y = 0.
             creditsLocation.Y -= .5f;
             base.Update(gameTime, otherScreenHasFocus, coveredByOtherScreen);
-
         }
         /// <summary>
         /// The menu is added before this screen is removed, so the screen stack is never empty
